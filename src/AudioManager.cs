@@ -98,6 +98,10 @@ namespace TimeManagerEngine
                 return;
             }
 
+            // An unknown id returns before a source leaves the pool.
+            if (!cachedAudioClipEntities.ContainsKey(soundId))
+                return;
+
             // The pool grows on demand and never shrinks, so it ends up as large as the peak
             // number of overlapping sounds.
             if (freeSoundSources.Count == 0)
@@ -105,11 +109,6 @@ namespace TimeManagerEngine
 
             var firstFreeSource                             = freeSoundSources[0];
             freeSoundSources.Remove(firstFreeSource);
-
-            // An unknown id returns here after the source has already left the pool, so that
-            // source is never returned to the free list.
-            if (!cachedAudioClipEntities.ContainsKey(soundId))
-                return;
 
             firstFreeSource.clip                            = cachedAudioClipEntities[soundId].TargetAudioClip;
             firstFreeSource.volume                          = (cachedAudioClipEntities[soundId].Volume * ((float)Player.Instance.SoundVolume / 100.0f));
