@@ -61,17 +61,22 @@ namespace TimeManagerEngine
             }
         }
 
-        /// <summary>
-        /// All workers of the worker houses, busy or not.
-        /// </summary>
         public int WorkerFullCount
         {
-            get { return Houses.Where(h => h.workerType == ResourceType.Res_Worker).Sum(h => h.workersCount); }
+            get { return FullCount(ResourceType.Res_Worker); }
         }
 
         public int HumoristFullCount
         {
-            get { return Houses.Where(h => h.workerType == ResourceType.Res_Humorist).Sum(h => h.workersCount); }
+            get { return FullCount(ResourceType.Res_Humorist); }
+        }
+
+        /// <summary>
+        /// All workers of the houses of that type, busy or not.
+        /// </summary>
+        int FullCount(ResourceType workerType)
+        {
+            return Houses.Where(h => h.workerType == workerType).Sum(h => h.workersCount);
         }
 
         IEnumerable<House> Houses
