@@ -40,6 +40,7 @@ namespace TimeManagerEngine
 
         private bool gameMusicPlayingNow                        = false;
         private Coroutine musicCoroutine;
+        private Coroutine musicFadeCoroutine;
 
         /// <summary>
         /// Called when the player's music volume changes; 0..100 is scaled to 0..1 and multiplied
@@ -137,6 +138,8 @@ namespace TimeManagerEngine
         {
             if (musicCoroutine != null)
                 StopCoroutine(musicCoroutine);
+            if (musicFadeCoroutine != null)
+                StopCoroutine(musicFadeCoroutine);
             musicCoroutine = StartCoroutine(PlayingMusic(musicId));
         }
 
@@ -156,7 +159,7 @@ namespace TimeManagerEngine
             // MusicFadeIn lowers the volume to zero, so the old track fades out before the new one
             // begins.
             if (currentPlayingMusicClip != null)
-                yield return StartCoroutine(MusicFadeIn());
+                yield return musicFadeCoroutine = StartCoroutine(MusicFadeIn());
 
             while (true)
             {
@@ -171,14 +174,14 @@ namespace TimeManagerEngine
                 }
 
                 // MusicFadeOut raises the volume from zero to the target level.
-                yield return StartCoroutine(MusicFadeOut());
+                yield return musicFadeCoroutine = StartCoroutine(MusicFadeOut());
 
                 // The two seconds are kept back, leaving roughly one second each for the fade down
                 // and the rise of the next pass; clips shorter than two seconds give a negative
                 // wait, which ends at once.
                 yield return new WaitForSeconds(currentPlayingMusicClip.TargetAudioClip.length - 2.0f);
 
-                yield return StartCoroutine(MusicFadeIn());
+                yield return musicFadeCoroutine = StartCoroutine(MusicFadeIn());
             }
         }
 
@@ -197,16 +200,18 @@ namespace TimeManagerEngine
             if (gameMusicPlayingNow)
                 yield break;
 
+            gameMusicPlayingNow                             = true;
+
             // Stop "clear" music if is playing now
             if (musicCoroutine != null)
             {
                 StopCoroutine(musicCoroutine);
+                if (musicFadeCoroutine != null)
+                    StopCoroutine(musicFadeCoroutine);
                 // Fades the plain track down before game music takes over the single music source.
-                yield return StartCoroutine(MusicFadeIn());
+                yield return musicFadeCoroutine = StartCoroutine(MusicFadeIn());
                 musicCoroutine                              = null;
             }
-
-            gameMusicPlayingNow                             = true;
 
             while (true)
             {
@@ -231,11 +236,11 @@ namespace TimeManagerEngine
                     musicSource.volume                      = 0;
                     musicSource.Play();
 
-                    yield return StartCoroutine(MusicFadeOut());
+                    yield return musicFadeCoroutine = StartCoroutine(MusicFadeOut());
 
                     yield return new WaitForSeconds(currentPlayingMusicClip.TargetAudioClip.length - 2.0f);
 
-                    yield return StartCoroutine(MusicFadeIn());
+                    yield return musicFadeCoroutine = StartCoroutine(MusicFadeIn());
                 }
 
                 // Silence ...
