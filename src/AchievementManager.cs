@@ -42,48 +42,48 @@ namespace TimeManagerEngine
         {
             // Handlers are attached only when trophies are enabled, and DoDestroy checks the same
             // flag to detach them.
-            if (wqGlobalSingletonBehaviour<ProjectSettings>.I.isTrophiesEnabled)
+            if (ProjectSettings.I.isTrophiesEnabled)
             {
                 Player.I.event_resourcesAmountChanged += Handleevent_resourcesAmountChanged;
 
-                wqLocalSingletonBehaviour<GameLogicManager>.I.event_afterObjectCreated += Handleevent_afterObjectCreated;
-                wqLocalSingletonBehaviour<GameLogicManager>.I.event_beforeObjectDestroyed += Handleevent_beforeObjectDestroyed;
+                GameLogicManager.I.event_afterObjectCreated += Handleevent_afterObjectCreated;
+                GameLogicManager.I.event_beforeObjectDestroyed += Handleevent_beforeObjectDestroyed;
 
-                wqLocalSingletonBehaviour<TaskManager>.I.event_taskChanged += Handleevent_taskChanged;
-                wqLocalSingletonBehaviour<TaskManager>.I.event_tasksCompleted += Handleevent_tasksCompleted;
-                wqLocalSingletonBehaviour<BoostsManager>.I.event_boostUsed += Handleevent_boostUsed;
-                wqLocalSingletonBehaviour<EnemyManager>.I.gremlinAchievement += Handleevent_gremlinWasDestroied;
+                TaskManager.I.event_taskChanged += Handleevent_taskChanged;
+                TaskManager.I.event_tasksCompleted += Handleevent_tasksCompleted;
+                BoostsManager.I.event_boostUsed += Handleevent_boostUsed;
+                EnemyManager.I.gremlinAchievement += Handleevent_gremlinWasDestroied;
             }
         }
 
         public override void DoDestroy()
         {
-            if (wqGlobalSingletonBehaviour<ProjectSettings>.I.isTrophiesEnabled)
+            if (ProjectSettings.I.isTrophiesEnabled)
             {
                 Player.I.event_resourcesAmountChanged -= Handleevent_resourcesAmountChanged;
 
                 // Other local singletons may already be destroyed at teardown, so each one is
                 // checked before unsubscribing.
-                if (wqLocalSingletonBehaviour<GameLogicManager>.Inited)
+                if (GameLogicManager.Inited)
                 {
-                    wqLocalSingletonBehaviour<GameLogicManager>.I.event_afterObjectCreated -= Handleevent_afterObjectCreated;
-                    wqLocalSingletonBehaviour<GameLogicManager>.I.event_beforeObjectDestroyed -= Handleevent_beforeObjectDestroyed;
+                    GameLogicManager.I.event_afterObjectCreated -= Handleevent_afterObjectCreated;
+                    GameLogicManager.I.event_beforeObjectDestroyed -= Handleevent_beforeObjectDestroyed;
                 }
 
-                if (wqLocalSingletonBehaviour<TaskManager>.Inited)
+                if (TaskManager.Inited)
                 {
-                    wqLocalSingletonBehaviour<TaskManager>.I.event_taskChanged -= Handleevent_taskChanged;
-                    wqLocalSingletonBehaviour<TaskManager>.I.event_tasksCompleted -= Handleevent_tasksCompleted;
+                    TaskManager.I.event_taskChanged -= Handleevent_taskChanged;
+                    TaskManager.I.event_tasksCompleted -= Handleevent_tasksCompleted;
                 }
 
-                if (wqLocalSingletonBehaviour<BoostsManager>.Inited)
+                if (BoostsManager.Inited)
                 {
-                    wqLocalSingletonBehaviour<BoostsManager>.I.event_boostUsed -= Handleevent_boostUsed;
+                    BoostsManager.I.event_boostUsed -= Handleevent_boostUsed;
                 }
 
-                if (wqLocalSingletonBehaviour<EnemyManager>.Inited)
+                if (EnemyManager.Inited)
                 {
-                    wqLocalSingletonBehaviour<EnemyManager>.I.gremlinAchievement -= Handleevent_gremlinWasDestroied;
+                    EnemyManager.I.gremlinAchievement -= Handleevent_gremlinWasDestroied;
                 }
             }
             base.DoDestroy();
@@ -187,77 +187,77 @@ namespace TimeManagerEngine
         /// </summary>
         private void Handleevent_taskChanged()
         {
-            for (int i = 0; i < wqLocalSingletonBehaviour<TaskManager>.I.taskType.Length; i++)
+            for (int i = 0; i < TaskManager.I.taskType.Length; i++)
             {
-                if (wqLocalSingletonBehaviour<TaskManager>.I.taskAmount[i] <= wqLocalSingletonBehaviour<TaskManager>.I.taskHaveAmount[i])
+                if (TaskManager.I.taskAmount[i] <= TaskManager.I.taskHaveAmount[i])
                 {
-                    if ((wqLocalSingletonBehaviour<TaskManager>.I.taskType[i] == (int)TaskType.FindMagicStone)
+                    if ((TaskManager.I.taskType[i] == (int)TaskType.FindMagicStone)
                       && Player.I.CurrentLevel==26)
                         EarnAchievement(AchievementType.FirstJackLantern);
-                    if ((wqLocalSingletonBehaviour<TaskManager>.I.taskType[i] == (int)TaskType.FindMagicStone)
+                    if ((TaskManager.I.taskType[i] == (int)TaskType.FindMagicStone)
                       && Player.I.CurrentLevel == 28)
                         EarnAchievement(AchievementType.SecondJackLantern);
-                    if ((wqLocalSingletonBehaviour<TaskManager>.I.taskType[i] == (int)TaskType.FindMagicStone)
+                    if ((TaskManager.I.taskType[i] == (int)TaskType.FindMagicStone)
                       && Player.I.CurrentLevel == 30)
                         EarnAchievement(AchievementType.ThirdJackLantern);
-                    if ((wqLocalSingletonBehaviour<TaskManager>.I.taskType[i] == (int)TaskType.FindMagicStone)
+                    if ((TaskManager.I.taskType[i] == (int)TaskType.FindMagicStone)
                       && Player.I.CurrentLevel == 32)
                         EarnAchievement(AchievementType.FourthJackLantern);
-                    if ((wqLocalSingletonBehaviour<TaskManager>.I.taskType[i] == (int)TaskType.FindMagicStone)
+                    if ((TaskManager.I.taskType[i] == (int)TaskType.FindMagicStone)
                       && Player.I.CurrentLevel == 34)
                         EarnAchievement(AchievementType.FifthJackLantern);
-                    if ((wqLocalSingletonBehaviour<TaskManager>.I.taskType[i] == (int)TaskType.FindMagicStone)
+                    if ((TaskManager.I.taskType[i] == (int)TaskType.FindMagicStone)
                       && Player.I.CurrentLevel == 36)
                         EarnAchievement(AchievementType.SixthJackLantern);
-                    if ((wqLocalSingletonBehaviour<TaskManager>.I.taskType[i] == (int)TaskType.FindMagicStone)
+                    if ((TaskManager.I.taskType[i] == (int)TaskType.FindMagicStone)
                       && Player.I.CurrentLevel == 37)
                         EarnAchievement(AchievementType.SeventhJackLantern);
 
                     // Key tasks on levels 38 through 49 each set their own slot in Player.I.keys;
                     // the Key trophy needs all seven slots.
-                    if ((wqLocalSingletonBehaviour<TaskManager>.I.taskType[i] == (int)TaskType.FindKey)
+                    if ((TaskManager.I.taskType[i] == (int)TaskType.FindKey)
                       && Player.I.CurrentLevel == 38)
                     {
                         Player.I.keys[0] = 1;
                         PlayerProfile.I.Save();
                     }
-                    if ((wqLocalSingletonBehaviour<TaskManager>.I.taskType[i] == (int)TaskType.FindKey)
+                    if ((TaskManager.I.taskType[i] == (int)TaskType.FindKey)
                        && Player.I.CurrentLevel == 40)
                     {
                         Player.I.keys[1] = 1;
                         PlayerProfile.I.Save();
                     }
-                    if ((wqLocalSingletonBehaviour<TaskManager>.I.taskType[i] == (int)TaskType.FindKey)
+                    if ((TaskManager.I.taskType[i] == (int)TaskType.FindKey)
                           && Player.I.CurrentLevel == 42)
                     {
                         Player.I.keys[2] = 1;
                         PlayerProfile.I.Save();
                     }
-                    if ((wqLocalSingletonBehaviour<TaskManager>.I.taskType[i] == (int)TaskType.FindKey)
+                    if ((TaskManager.I.taskType[i] == (int)TaskType.FindKey)
                             && Player.I.CurrentLevel == 44)
                     {
                         Player.I.keys[3] = 1;
                         PlayerProfile.I.Save();
                     }
-                    if ((wqLocalSingletonBehaviour<TaskManager>.I.taskType[i] == (int)TaskType.FindKey)
+                    if ((TaskManager.I.taskType[i] == (int)TaskType.FindKey)
                            && Player.I.CurrentLevel == 46)
                     {
                         Player.I.keys[4] = 1;
                         PlayerProfile.I.Save();
                     }
-                    if ((wqLocalSingletonBehaviour<TaskManager>.I.taskType[i] == (int)TaskType.FindKey)
+                    if ((TaskManager.I.taskType[i] == (int)TaskType.FindKey)
                             && Player.I.CurrentLevel == 48)
                     {
                         Player.I.keys[5] = 1;
                         PlayerProfile.I.Save();
                     }
-                    if ((wqLocalSingletonBehaviour<TaskManager>.I.taskType[i] == (int)TaskType.FindKey)
+                    if ((TaskManager.I.taskType[i] == (int)TaskType.FindKey)
                             && Player.I.CurrentLevel == 49)
                     {
                         Player.I.keys[6] = 1;
                         PlayerProfile.I.Save();
                     }
-                    if ((wqLocalSingletonBehaviour<TaskManager>.I.taskType[i] == (int)TaskType.FindKey)
+                    if ((TaskManager.I.taskType[i] == (int)TaskType.FindKey)
                             && Player.I.keys[0]==1 && Player.I.keys[1] == 1 && Player.I.keys[2] == 1 && Player.I.keys[3] == 1 && Player.I.keys[4] == 1 && Player.I.keys[5] == 1 && Player.I.keys[6] == 1)
                         EarnAchievement(AchievementType.Key);
                 }

@@ -37,8 +37,8 @@ namespace TimeManagerEngine
                 return;
            
             var newAction=new Action();
-            newAction.cost = wqLocalSingletonBehaviour<GameLogicManager>.I.GetResourcesAmountForAction(actType, target);
-            newAction.reward = wqLocalSingletonBehaviour<GameLogicManager>.I.GetReward(actType, target);
+            newAction.cost = GameLogicManager.I.GetResourcesAmountForAction(actType, target);
+            newAction.reward = GameLogicManager.I.GetReward(actType, target);
             // Acting on the hall gives no reward.
             if (target.IsHall)
                 newAction.reward = new ResourcesAmount();
@@ -117,7 +117,7 @@ namespace TimeManagerEngine
                     (curAction.target as BaseMapObject).neededWorkers = curAction.cost.worker + curAction.cost.fireman + curAction.cost.wizard + curAction.cost.humorist;
 
                 var housesWithPathes = new Dictionary<House, PathInfo>();
-                var  pathes = wqLocalSingletonBehaviour<ObjectsManager>.I.GetPathesToPerformAction(curAction.target, curAction.cost.WorkersTypes, false);
+                var  pathes = ObjectsManager.I.GetPathesToPerformAction(curAction.target, curAction.cost.WorkersTypes, false);
                 pathes.Do(a => housesWithPathes.Add(a.Value, a.Key));
 
                 // Houses are ordered by path length, so the closest houses send their workers
