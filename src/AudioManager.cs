@@ -156,10 +156,9 @@ namespace TimeManagerEngine
                 gameMusicPlayingNow                         = false;
             }
 
-            // MusicFadeIn lowers the volume to zero, so the old track fades out before the new one
-            // begins.
+            // The old track fades out before the new one begins.
             if (currentPlayingMusicClip != null)
-                yield return musicFadeCoroutine = StartCoroutine(MusicFadeIn());
+                yield return musicFadeCoroutine = StartCoroutine(MusicFadeOut());
 
             while (true)
             {
@@ -173,15 +172,14 @@ namespace TimeManagerEngine
                     musicSource.Play();
                 }
 
-                // MusicFadeOut raises the volume from zero to the target level.
-                yield return musicFadeCoroutine = StartCoroutine(MusicFadeOut());
+                yield return musicFadeCoroutine = StartCoroutine(MusicFadeIn());
 
                 // The two seconds are kept back, leaving roughly one second each for the fade down
                 // and the rise of the next pass; clips shorter than two seconds give a negative
                 // wait, which ends at once.
                 yield return new WaitForSeconds(currentPlayingMusicClip.TargetAudioClip.length - 2.0f);
 
-                yield return musicFadeCoroutine = StartCoroutine(MusicFadeIn());
+                yield return musicFadeCoroutine = StartCoroutine(MusicFadeOut());
             }
         }
 
@@ -209,7 +207,7 @@ namespace TimeManagerEngine
                 if (musicFadeCoroutine != null)
                     StopCoroutine(musicFadeCoroutine);
                 // Fades the plain track down before game music takes over the single music source.
-                yield return musicFadeCoroutine = StartCoroutine(MusicFadeIn());
+                yield return musicFadeCoroutine = StartCoroutine(MusicFadeOut());
                 musicCoroutine                              = null;
             }
 
@@ -236,11 +234,11 @@ namespace TimeManagerEngine
                     musicSource.volume                      = 0;
                     musicSource.Play();
 
-                    yield return musicFadeCoroutine = StartCoroutine(MusicFadeOut());
+                    yield return musicFadeCoroutine = StartCoroutine(MusicFadeIn());
 
                     yield return new WaitForSeconds(currentPlayingMusicClip.TargetAudioClip.length - 2.0f);
 
-                    yield return musicFadeCoroutine = StartCoroutine(MusicFadeIn());
+                    yield return musicFadeCoroutine = StartCoroutine(MusicFadeOut());
                 }
 
                 // Silence ...
@@ -250,7 +248,7 @@ namespace TimeManagerEngine
 
         // UTILS
 
-        private IEnumerator MusicFadeIn()
+        private IEnumerator MusicFadeOut()
         {
             float elapsedTime                               = 0.0f;
             while (elapsedTime <= FADE_TIME_SECONDS)
@@ -266,10 +264,9 @@ namespace TimeManagerEngine
         }
 
         /// <summary>
-        /// Despite its name, this raises the volume from its starting value to the clip's target
-        /// over FADE_TIME_SECONDS.
+        /// Raises the volume from its starting value to the clip's target over FADE_TIME_SECONDS.
         /// </summary>
-        private IEnumerator MusicFadeOut()
+        private IEnumerator MusicFadeIn()
         {
             float elapsedTime                               = 0.0f;
             float cachedVolume                              = musicSource.volume;
