@@ -127,13 +127,13 @@ namespace TimeManagerEngine
                 foreach (var house in sortedHouses)
                 {
 
-                    while (house.haveFreeWorkers && (curAction.usedWorkesCountByType)[house.workerType] < curAction.cost[house.workerType])
+                    while (house.haveFreeWorkers && curAction.usedWorkesCountByType[house.workerType] < curAction.cost[house.workerType])
                     {
                         if (house.workerType == ResourceType.Res_Humorist)
                             AudioManager.I.PlaySound(AudioClipId.sound_humorist_start_walk);
 
                         curAction.usedWorkers.Add(house.SendWorker(curAction.target, curAction.action));
-                        (curAction.usedWorkesCountByType)[house.workerType]++;
+                        curAction.usedWorkesCountByType[house.workerType]++;
 
                         // The first worker sent moves the action into progress; the circle is
                         // attached under the checkmark.

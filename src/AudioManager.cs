@@ -112,7 +112,7 @@ namespace TimeManagerEngine
             freeSoundSources.Remove(firstFreeSource);
 
             firstFreeSource.clip                            = cachedAudioClipEntities[soundId].TargetAudioClip;
-            firstFreeSource.volume                          = (cachedAudioClipEntities[soundId].Volume * ((float)Player.Instance.SoundVolume / 100.0f));
+            firstFreeSource.volume                          = (cachedAudioClipEntities[soundId].Volume * (Player.Instance.SoundVolume / 100.0f));
             firstFreeSource.Play();
 
             // The source goes back to the pool once the clip's length has passed.
