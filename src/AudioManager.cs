@@ -222,7 +222,7 @@ namespace TimeManagerEngine
 
                 int targetClipsCount                        = Random.Range(MIN_MUSIC_CLIPS_IN_ROW, MAX_MUSIC_CLIPS_IN_ROW + 1);
                 // Random removal leaves targetClipsCount ids, so each round picks different clips;
-                // an empty id list loops forever without yielding.
+                // with an empty id list each round plays nothing and only waits out the silence.
                 while (goingPlayMusicClips.Count > targetClipsCount)
                     goingPlayMusicClips.RemoveAt(Random.Range(0, goingPlayMusicClips.Count));
 
